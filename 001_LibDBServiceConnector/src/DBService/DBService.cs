@@ -1,0 +1,143 @@
+namespace Lib.DBServiceConnector.DBService
+{
+    using System.Runtime.Serialization;
+    using System.ServiceModel;
+
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "DataType", Namespace = "http://schemas.datacontract.org/2004/07/Server.DBServiceLibrary")]
+    public enum DataType : int
+    {
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        STRING = 0,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        BINARY = 1,
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "ServiceReturnCode", Namespace = "http://schemas.datacontract.org/2004/07/Server.DBServiceLibrary")]
+    public enum ServiceReturnCode : int
+    {
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Success = 0,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InvalidArgument = 1,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DBMediatorNotInitialized = 2,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UnrentedObjectRequested = 3,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DBConnectionFail = 4,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MemoryAllocException = 5,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MaxPoolSizeExceeded = 6,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DBIsNotConnected = 7,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        QueryTimeException = 8,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotReturnedErrorCodeAtSP = 9,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RecordSetNotExist = 10,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        EndofRecordSet = 11,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InvalidFunctionCall = 12,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ClientCursorNotSupported = 13,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        AlreadyTransactionStarted = 14,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        LoggerDllNotFound = 15,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        TransactionNotStarted = 16,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        EndofDBMediatorReturncode = 17,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ServiceInternalError = 100,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DBMediatorInternlError = 101,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RequestParameterIsNULL = 102,
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "DBServiceHandleCode", Namespace = "http://schemas.datacontract.org/2004/07/Server.DBServiceLibrary")]
+    public enum DBServiceHandleCode : int
+    {
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Rent = 0,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Reset = 1,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Return = 2,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        BeginTransaction = 3,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        EndTransaction = 4,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CancelTransaction = 5,
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(ConfigurationName = "DBService.IDBService")]
+    public interface IDBService
+    {
+
+        [System.ServiceModel.OperationContractAttribute(Action = "http://tempuri.org/IDBService/QueryJSON", ReplyAction = "http://tempuri.org/IDBService/QueryJSONResponse")]
+        string QueryJSON(string strJSONQueryDataInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action = "http://tempuri.org/IDBService/Query", ReplyAction = "http://tempuri.org/IDBService/QueryResponse")]
+        Lib.DBServiceConnector.DBService.RecordSets Query(Lib.DBServiceConnector.DBService.QueryDataInfo ReqQueryDataInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action = "http://tempuri.org/IDBService/ExecuteJSON", ReplyAction = "http://tempuri.org/IDBService/ExecuteJSONResponse")]
+        string ExecuteJSON(string strJSONQueryDataInfos);
+
+        [System.ServiceModel.OperationContractAttribute(Action = "http://tempuri.org/IDBService/Execute", ReplyAction = "http://tempuri.org/IDBService/ExecuteResponse")]
+        Lib.DBServiceConnector.DBService.ExecuteResults Execute(Lib.DBServiceConnector.DBService.QueryDataInfos ReqQueryDataInfos);
+
+        [System.ServiceModel.OperationContractAttribute(Action = "http://tempuri.org/IDBService/DBServiceProcessJSON", ReplyAction = "http://tempuri.org/IDBService/DBServiceProcessJSONResponse")]
+        string DBServiceProcessJSON(string strJSONHandleDataInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action = "http://tempuri.org/IDBService/DBServiceProcess", ReplyAction = "http://tempuri.org/IDBService/DBServiceProcessResponse")]
+        Lib.DBServiceConnector.DBService.HandleDataInfo DBServiceProcess(Lib.DBServiceConnector.DBService.HandleDataInfo ReqHandleDataInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action = "http://tempuri.org/IDBService/GetServiceVersion", ReplyAction = "http://tempuri.org/IDBService/GetServiceVersionResponse")]
+        string GetServiceVersion();
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public interface IDBServiceChannel : Lib.DBServiceConnector.DBService.IDBService, System.ServiceModel.IClientChannel
+    {
+    }
+}

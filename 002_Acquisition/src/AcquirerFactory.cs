@@ -1,0 +1,10 @@
+namespace Acquisition
+{
+    internal class AcquirerFactory
+    {
+        public IAcquirer CreateAcquirer()
+        {
+            return new CaldavoAcquirer();
+        }
+    }
+}
