@@ -16,6 +16,7 @@ namespace Lib.DBServiceConnector
         {
             switch (MediatorRC)
             {
+                case Lib.DBMediator.E_ReturnCode.Success:
                 case Lib.DBMediator.E_ReturnCode.DBConnectionFail:
                 case Lib.DBMediator.E_ReturnCode.MaxPoolSizeExceeded:
                 case Lib.DBMediator.E_ReturnCode.QueryTimeException:

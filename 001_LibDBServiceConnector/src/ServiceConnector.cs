@@ -278,7 +278,7 @@ namespace Lib.DBServiceConnector
         /////////////////////////////////////////////////////////////////
         public override ConnectorReturnCode SetCursorType(uint nDBObjID, Connector.CursorType Type)
         {
-            if (Type == Connector.CursorType.SERVERSIDE)
+            if (Type == Connector.CursorType.Cursor_Server)
             {
                 return ConnectorReturnCode.UnSupportedParameter;
             }

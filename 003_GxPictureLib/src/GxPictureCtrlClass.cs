@@ -174,5 +174,19 @@ namespace GxPictureLib {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
         [System.Runtime.InteropServices.DispIdAttribute(64)]
         public virtual extern void SetJSGrabID([System.Runtime.InteropServices.InAttribute()] short sID);
+        
+        /// <summary>
+        /// Events of _IGxPictureEvents_Event, served by the runtime through
+        /// _IGxPictureEvents_EventProvider.
+        /// </summary>
+        public virtual extern event _IGxPictureEvents_ImageReadyEventHandler ImageReady;
+        public virtual extern event _IGxPictureEvents_ErrorDetectedEventHandler ErrorDetected;
+        public virtual extern event _IGxPictureEvents_CarouselDetectedEventHandler CarouselDetected;
+        public virtual extern event _IGxPictureEvents_StartNewImageSetEventHandler StartNewImageSet;
+        public virtual extern event _IGxPictureEvents_EndNewImageSetEventHandler EndNewImageSet;
+        public virtual extern event _IGxPictureEvents_ControlStateChangeEventHandler ControlStateChange;
+        public virtual extern event _IGxPictureEvents_StartingScanEventHandler StartingScan;
+        public virtual extern event _IGxPictureEvents_EndingScanEventHandler EndingScan;
+        public virtual extern event _IGxPictureEvents_ImageReadyFileEventHandler ImageReadyFile;
     }
 }

@@ -33,6 +33,20 @@ internal partial class NativeBridge  {
         }
 
 
+        internal static unsafe E_DBSCCP_ReturnCode Rent (CDBServiceConnectorCPDerive* self, uint* nDBObjID)
+        {
+            E_DBSCCP_ReturnCode code;
+            uint value = 0;
+            code = GetConnector((n*)((nint)self + 4)).Rent(ref value);
+            E_DBSCCP_ReturnCode result;
+            if (code == 0) {
+                *nDBObjID = value;
+            }
+            result = code;
+            return result;
+        }
+
+
         internal static unsafe E_DBSCCP_ReturnCode Return (CDBServiceConnectorCPDerive* self, uint nDBObjID)
         {
             E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).Return(nDBObjID);

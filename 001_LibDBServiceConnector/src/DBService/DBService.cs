@@ -109,6 +109,127 @@ namespace Lib.DBServiceConnector.DBService
         CancelTransaction = 5,
     }
 
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "Parameter", Namespace = "http://schemas.datacontract.org/2004/07/Server.DBServiceLibrary")]
+    public partial class Parameter : object
+    {
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public Lib.DBServiceConnector.DBService.DataType ParamDataType { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string strParameterData { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte[] binaryParam { get; set; }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "QueryDataInfo", Namespace = "http://schemas.datacontract.org/2004/07/Server.DBServiceLibrary")]
+    public partial class QueryDataInfo : object
+    {
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public uint nDBObjID { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool bControlMode { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public uint nCallbackID { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string strSPName { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool bLOBReturn { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int nPagingSize { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.Generic.List<Lib.DBServiceConnector.DBService.Parameter> listParameter { get; set; }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "QueryDataInfos", Namespace = "http://schemas.datacontract.org/2004/07/Server.DBServiceLibrary")]
+    public partial class QueryDataInfos : object
+    {
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public uint nDBObjID { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool bControlMode { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.Generic.List<Lib.DBServiceConnector.DBService.QueryDataInfo> listQueryDataInfo { get; set; }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "RecordSet", Namespace = "http://schemas.datacontract.org/2004/07/Server.DBServiceLibrary")]
+    public partial class RecordSet : object
+    {
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.Generic.List<string> listFieldData { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte[] binaryData { get; set; }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "RecordSets", Namespace = "http://schemas.datacontract.org/2004/07/Server.DBServiceLibrary")]
+    public partial class RecordSets : object
+    {
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public uint nCallbackID { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.Generic.List<string> listFieldName { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.Generic.List<Lib.DBServiceConnector.DBService.RecordSet> listRecordset { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int nDBReturnCode { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public Lib.DBServiceConnector.DBService.ServiceReturnCode Returncode { get; set; }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "ExecuteResult", Namespace = "http://schemas.datacontract.org/2004/07/Server.DBServiceLibrary")]
+    public partial class ExecuteResult : object
+    {
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int nRecAffected { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int nDBReturnCode { get; set; }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "ExecuteResults", Namespace = "http://schemas.datacontract.org/2004/07/Server.DBServiceLibrary")]
+    public partial class ExecuteResults : object
+    {
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.Generic.List<Lib.DBServiceConnector.DBService.ExecuteResult> listExecuteResult { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public Lib.DBServiceConnector.DBService.ServiceReturnCode Returncode { get; set; }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "HandleDataInfo", Namespace = "http://schemas.datacontract.org/2004/07/Server.DBServiceLibrary")]
+    public partial class HandleDataInfo : object
+    {
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public uint nDBObjID { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public Lib.DBServiceConnector.DBService.DBServiceHandleCode MethodCode { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public Lib.DBServiceConnector.DBService.ServiceReturnCode Returncode { get; set; }
+    }
+
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(ConfigurationName = "DBService.IDBService")]
     public interface IDBService
