@@ -84,10 +84,10 @@ namespace AxGxPictureLib
 
         readonly List<Device> _devices = new List<Device>
         {
-            new Device { ID = 1, Name = "PSPScanner", Friendly = "Phosphor plate scanner", Modality = "IO", Serial = "PS-0001", Description = "Plate scanner with carousel", Projection = "Plate", Installed = true, Acquire = true, Carousel = 2, Memory = 64, Magnification = 1.0, WidthMm = 31, HeightMm = 41, Bits = 8 },
-            new Device { ID = 4, Name = "DDELink", Friendly = "DDE image link", Modality = "OT", Serial = "DL-0001", Description = "Receives images from other programs", Projection = "", Memory = 0, Magnification = 1.0, Bits = 8 },
-            new Device { ID = 10, Name = "CMOSSensor", Friendly = "Intraoral sensor", Modality = "IO", Serial = "CS-0700", Description = "CMOS sensor, size 2", Projection = "Periapical", Installed = true, Acquire = true, Memory = 16, Magnification = 1.0, PixelSize = 19.5, WidthMm = 26, HeightMm = 36, kV = 70, mA = 7, ms = 125, Bits = 8 },
-            new Device { ID = 11, Name = "IOCamera", Friendly = "Intraoral camera", Modality = "XC", Serial = "IC-0011", Description = "Video camera", Projection = "Intraoral", Installed = true, Acquire = true, Camera = true, Memory = 32, Magnification = 1.2, PixelSize = 50, WidthMm = 32, HeightMm = 24, Bits = 24, State = CAMERA_CLOSED },
+            new Device { ID = 1, Name = "PSPScanner", Friendly = "Phosphor plate scanner", Modality = "IO", Serial = "PS-0001", Description = "Plate scanner", Projection = "Plate", Installed = true, Acquire = true, Carousel = 2, Memory = 64, Magnification = 1.0, WidthMm = 31, HeightMm = 41, Bits = 8 },
+            new Device { ID = 4, Name = "DDELink", Friendly = "DDE image link", Modality = "OT", Serial = "DL-0001", Description = "Image link", Magnification = 1.0, Bits = 8 },
+            new Device { ID = 10, Name = "CMOSSensor", Friendly = "Intraoral sensor", Modality = "IO", Serial = "CS-0700", Description = "Sensor size 2", Projection = "Periapical", Installed = true, Acquire = true, Memory = 16, Magnification = 1.0, PixelSize = 19.5, WidthMm = 26, HeightMm = 36, kV = 70, mA = 7, ms = 125, Bits = 8 },
+            new Device { ID = 11, Name = "IOCamera", Friendly = "Intraoral camera", Modality = "XC", Serial = "IC-0011", Description = "Camera", Projection = "Intraoral", Installed = true, Acquire = true, Camera = true, Memory = 32, Magnification = 1.2, PixelSize = 50, WidthMm = 32, HeightMm = 24, Bits = 24, State = CAMERA_CLOSED },
         };
         Device _sel;
         int _scanArea = 1, _shots;
