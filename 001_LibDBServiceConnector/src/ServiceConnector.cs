@@ -141,7 +141,7 @@ namespace Lib.DBServiceConnector
                 {
                     // Create AsyncProxy
                     var callback = new InstanceContext(new CallbackHandler(this));
-                    _AsyncProxy = new DuplexChannelFactory<DBAsyncService.IDBAsyncService>(callback, new ServiceEndpoint(ContractDescription.GetContract(typeof(DBAsyncService.IDBAsyncService)), _serverConfig, new EndpointAddress(_serverAddr))).CreateChannel();
+                    _AsyncProxy = new DuplexChannelFactory<DBAsyncService.IDBAsyncService>(callback, _serverConfig, new EndpointAddress(_serverAddr)).CreateChannel();
 
                 }
 

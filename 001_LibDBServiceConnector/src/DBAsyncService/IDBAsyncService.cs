@@ -34,6 +34,7 @@ namespace Lib.DBServiceConnector.DBAsyncService
     public class DBAsyncServiceClient : System.ServiceModel.DuplexClientBase<IDBAsyncService>, IDBAsyncService
     {
         
+#if NETFRAMEWORK
         public DBAsyncServiceClient(System.ServiceModel.InstanceContext callbackInstance) : 
                 base(callbackInstance)
         {
@@ -54,6 +55,7 @@ namespace Lib.DBServiceConnector.DBAsyncService
         {
         }
         
+#endif
         public DBAsyncServiceClient(System.ServiceModel.InstanceContext callbackInstance, System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(callbackInstance, binding, remoteAddress)
         {
