@@ -36,6 +36,14 @@ namespace DesktopTests
             return nDBObjID;
         }
 
+        static ConnectorReturnCode Destroy(CDBServiceConnectorCPDerive* self, uint nDBObjID)
+        {
+            ConnectorReturnCode code = NativeBridge.Return(self, nDBObjID);
+            NativeBridge.FreeConnectorRoot(&self->root);
+            Marshal.FreeHGlobal((IntPtr)self);
+            return code;
+        }
+
         static string Take(char* value)
         {
             string text = new string(value);
@@ -78,9 +86,7 @@ namespace DesktopTests
             Assert.Equal("apple;pear;", rows);
             Assert.Equal(ConnectorReturnCode.Success, NativeBridge.GetVersion(self, &value));
             Assert.Equal(typeof(Connector).Assembly.GetName().Version.ToString(), Take(value));
-            Assert.Equal(ConnectorReturnCode.Success, NativeBridge.Return(self, nDBObjID));
-            NativeBridge.FreeConnectorRoot(&self->root);
-            Marshal.FreeHGlobal((IntPtr)self);
+            Assert.Equal(ConnectorReturnCode.Success, Destroy(self, nDBObjID));
         }
 
         [Fact]
@@ -98,9 +104,7 @@ namespace DesktopTests
                 Assert.Equal(ConnectorReturnCode.Success, NativeBridge.EndTransaction(self, nDBObjID));
             }
             Assert.Equal("kept", _Db.Scalar("SELECT LIST(NAME) FROM NOTES WHERE ID IN (71, 72)"));
-            NativeBridge.Return(self, nDBObjID);
-            NativeBridge.FreeConnectorRoot(&self->root);
-            Marshal.FreeHGlobal((IntPtr)self);
+            Destroy(self, nDBObjID);
         }
 
         [Fact]
@@ -114,9 +118,7 @@ namespace DesktopTests
             char* value = (char*)1;
             Assert.NotEqual(ConnectorReturnCode.Success, NativeBridge.GetField(self, nDBObjID, 0, &value));
             Assert.Equal((IntPtr)1, (IntPtr)value);
-            NativeBridge.Return(self, nDBObjID);
-            NativeBridge.FreeConnectorRoot(&self->root);
-            Marshal.FreeHGlobal((IntPtr)self);
+            Destroy(self, nDBObjID);
         }
     }
 }
