@@ -114,8 +114,8 @@ namespace Lib.DBServiceConnector
                 return ConnectorReturnCode.ControlModeFail;
             }
 
-            this.DataInitialization();
             _TransactionState = Connector.TransactionState.NONE;
+            this.DataInitialization();
 
             Uri _serverAddr = new Uri(_strServerAddr);
 
@@ -512,7 +512,9 @@ namespace Lib.DBServiceConnector
 
             if (_TransactionState == Connector.TransactionState.RUNNING && _QueryDataInfos != null)
             {
-                return this.Execute(_QueryDataInfos, ref _ExecuteResults);
+                ConnectorReturnCode retCode = this.Execute(_QueryDataInfos, ref _ExecuteResults);
+                _TransactionState = Connector.TransactionState.NONE;
+                return retCode;
             }
             return ConnectorReturnCode.InvalidFunctionCall;
         }
@@ -526,6 +528,7 @@ namespace Lib.DBServiceConnector
 
             if (_TransactionState == Connector.TransactionState.RUNNING)
             {
+                _TransactionState = Connector.TransactionState.NONE;
                 this.Reset(0);
                 return ConnectorReturnCode.Success;
             }

@@ -177,6 +177,40 @@ namespace ConnectorTests
         }
 
         [Fact]
+        public void EndedCancelledOrReturnedTransactionIsLeft()
+        {
+            Connector connector = Init(Connector.Sync_Mode.SYNC);
+            uint nDBObjID = Rent(connector);
+            int nRecAffected = 0;
+            connector.BeginTransaction(nDBObjID);
+            connector.Execute(nDBObjID, "INSERT INTO NOTES (ID, NAME) VALUES (90, 'left')", false, ref nRecAffected);
+            Assert.Equal(Success, connector.CancelTransaction(nDBObjID));
+            connector.Reset(nDBObjID);
+            Assert.Equal(Success, connector.Execute(nDBObjID, "INSERT INTO NOTES (ID, NAME) VALUES (91, 'left')", false, ref nRecAffected));
+            Assert.Equal(1, nRecAffected);
+
+            connector.Reset(nDBObjID);
+            connector.BeginTransaction(nDBObjID);
+            connector.Execute(nDBObjID, "INSERT INTO NOTES (ID, NAME) VALUES (92, 'left')", false, ref nRecAffected);
+            Assert.Equal(Success, connector.EndTransaction(nDBObjID));
+            connector.Reset(nDBObjID);
+            Assert.Equal(Success, connector.Query(nDBObjID, "SELECT NAME FROM NOTES WHERE ID = 92", false));
+            connector.Reset(nDBObjID);
+            Assert.Equal(Success, connector.Execute(nDBObjID, "INSERT INTO NOTES (ID, NAME) VALUES (93, 'left')", false, ref nRecAffected));
+            Assert.Equal(1, nRecAffected);
+
+            connector.Reset(nDBObjID);
+            connector.BeginTransaction(nDBObjID);
+            connector.Execute(nDBObjID, "INSERT INTO NOTES (ID, NAME) VALUES (94, 'left')", false, ref nRecAffected);
+            Return(connector, nDBObjID);
+            nDBObjID = Rent(connector);
+            connector.Execute(nDBObjID, "INSERT INTO NOTES (ID, NAME) VALUES (95, 'left')", false, ref nRecAffected);
+            Return(connector, nDBObjID);
+            Assert.Equal(4, Count("NAME = 'left'"));
+            Assert.Equal(0, Count("ID IN (90, 94)"));
+        }
+
+        [Fact]
         public void ControlModeKeepsOneObjectAndItsTransaction()
         {
             Connector connector = Init(Connector.Sync_Mode.SYNC);
