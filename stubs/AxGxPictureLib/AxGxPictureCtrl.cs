@@ -162,7 +162,7 @@ namespace AxGxPictureLib
             Device d = Sel();
             if (!d.Acquire)
                 throw Fail(E_NOTIMPL, d.Name + " does not acquire images");
-            short ready = d.Camera ? CAMERA_ON : d.Carousel != 0 ? SPINNING : IDLE;
+            short ready = Ready(d);
             if (d.State != ready)
                 throw Fail(E_UNEXPECTED, d.Name + " is not ready to acquire (state " + d.State + ")");
             SetState(d, d.Camera ? CAMERA_CAPTURE : SCANNING);
@@ -183,7 +183,7 @@ namespace AxGxPictureLib
             if (d.State != SCANNING && d.State != CAMERA_CAPTURE)
                 return;
             d.Run++;
-            SetState(d, d.Camera ? CAMERA_ON : d.Carousel != 0 ? SPINNING : IDLE);
+            SetState(d, Ready(d));
         }
 
         public void StartCarousel()
@@ -311,6 +311,7 @@ namespace AxGxPictureLib
         }
 
         static short Closed(Device d) { return d.Camera ? CAMERA_CLOSED : (short)0; }
+        static short Ready(Device d) { return d.Camera ? CAMERA_ON : d.Carousel != 0 ? SPINNING : IDLE; }
 
         void SetState(Device d, short state)
         {

@@ -134,7 +134,7 @@ namespace DBServiceStub
 
         /// <summary>
         /// One query on a DB object rented for it (in control mode: on the client's object). With Page set,
-        /// full pages go to it as they are read and the record sets returned hold the rest of the rows.
+        /// the rows go to it a page at a time as they are read, the last page short, and the record sets returned hold none.
         /// </summary>
         RecordSets Query(QueryDataInfo Info, Action<RecordSets> Page)
         {
