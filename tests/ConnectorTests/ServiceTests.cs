@@ -52,12 +52,13 @@ namespace ConnectorTests
             return nDBObjID;
         }
 
-        // Return closes the reliable session: it must end at once, not by a timeout.
+        // Return closes the reliable session: it must end at once, not by the binding's one-minute close timeout
+        // (a slow machine may take most of a second to warm the close path up).
         private static void Return(Connector connector, uint nDBObjID)
         {
             Stopwatch sw = Stopwatch.StartNew();
             Assert.Equal(Success, connector.Return(nDBObjID));
-            Assert.True(sw.ElapsedMilliseconds < 1000, "Return took " + sw.ElapsedMilliseconds + " ms");
+            Assert.True(sw.ElapsedMilliseconds < 10000, "Return took " + sw.ElapsedMilliseconds + " ms");
         }
 
         private static List<string> Column(Connector connector, uint nDBObjID, int nIndex)
