@@ -23,8 +23,16 @@ namespace Lib.DBServiceConnector
                 case Lib.DBMediator.E_ReturnCode.NotReturnedErrorCodeAtSP:
                 case Lib.DBMediator.E_ReturnCode.LoggerDllNotFound:
                     return (ConnectorReturnCode)((int)MediatorRC);
+                case Lib.DBMediator.E_ReturnCode.InvalidArgument:
+                    return ConnectorReturnCode.InvalidArgument;
+                case Lib.DBMediator.E_ReturnCode.RecordSetNotExist:
+                    return ConnectorReturnCode.RecordSetNotExist;
+                case Lib.DBMediator.E_ReturnCode.EndofRecordSet:
+                    return ConnectorReturnCode.EndofRecordSet;
+                case Lib.DBMediator.E_ReturnCode.InvalidFunctionCall:
+                    return ConnectorReturnCode.InvalidFunctionCall;
                 default:
-                    // Never come in this block because this sharp source and DBMediator source must be same version.
+                    // DBMediator codes with no Connector counterpart.
                     return ConnectorReturnCode.DBMediatorInternlError;
             }
         }

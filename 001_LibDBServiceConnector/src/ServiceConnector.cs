@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization.Json;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
@@ -270,7 +271,7 @@ namespace Lib.DBServiceConnector
 
             DBService.Parameter parameter = new DBService.Parameter();
             parameter.ParamDataType = DBService.DataType.BINARY;
-            parameter.binaryParam = byAParameter;
+            parameter.binaryParam = byAParameter.Take(nParamSizeBytes).ToArray();
             _QueryDataInfo.listParameter.Add(parameter);
             return ConnectorReturnCode.Success;
         }
@@ -415,6 +416,10 @@ namespace Lib.DBServiceConnector
 
             if (_RecordSets != null && _RecordSets.listRecordset != null)
             {
+                if (_nCurrRecordIndex < 0 || _nCurrRecordIndex >= _RecordSets.listRecordset.Count)
+                {
+                    return ConnectorReturnCode.InvalidFunctionCall;
+                }
                 if (nIndex < 0 || nIndex >= _RecordSets.listRecordset[_nCurrRecordIndex].listFieldData.Count)
                 {
                     return ConnectorReturnCode.InvalidArgument;
@@ -433,6 +438,10 @@ namespace Lib.DBServiceConnector
         {
             if (_RecordSets != null && _RecordSets.listRecordset != null)
             {
+                if (_nCurrRecordIndex < 0 || _nCurrRecordIndex >= _RecordSets.listRecordset.Count)
+                {
+                    return ConnectorReturnCode.InvalidFunctionCall;
+                }
                 if (_RecordSets.listRecordset[_nCurrRecordIndex].listFieldData != null)
                 {
                     nCount = _RecordSets.listRecordset[_nCurrRecordIndex].listFieldData.Count;
@@ -718,6 +727,7 @@ namespace Lib.DBServiceConnector
             try
             {
                 string strJSONQuery = MakeJSONFromQueryData(ExecuteData, typeof(DBService.QueryDataInfos));
+                ExecuteData.listQueryDataInfo = null;
                 string strResultJSON = _proxy.ExecuteJSON(strJSONQuery);
 
                 MemoryStream memoryStream = new MemoryStream(Encoding.UTF8.GetBytes(strResultJSON));

@@ -58,7 +58,7 @@ namespace ConnectorTests
             Assert.Equal(new[] { "1", "apple", "a?" }, Row(connector, nDBObjID));
             Assert.Equal(ConnectorReturnCode.Success, connector.GetRecord(nDBObjID));
             Assert.Equal(new[] { "2", "pear", "a?" }, Row(connector, nDBObjID));
-            Assert.NotEqual(ConnectorReturnCode.Success, connector.GetRecord(nDBObjID));
+            Assert.Equal(ConnectorReturnCode.EndofRecordSet, connector.GetRecord(nDBObjID));
             Assert.Equal(ConnectorReturnCode.Success, connector.Return(nDBObjID));
         }
 

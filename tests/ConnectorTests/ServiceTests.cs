@@ -110,7 +110,9 @@ namespace ConnectorTests
             uint nDBObjID = Rent(connector);
             int nRecAffected = 0;
             connector.AddParameter(nDBObjID, "10");
-            connector.AddBinaryParameter(nDBObjID, byAData, byAData.Length);
+            byte[] byABuffer = new byte[16];
+            byAData.CopyTo(byABuffer, 0);
+            connector.AddBinaryParameter(nDBObjID, byABuffer, byAData.Length);
             Assert.Equal(Success, connector.Execute(nDBObjID, "INSERT INTO NOTES (ID, NAME, DATA) VALUES (?, 'blob', ?)", false, ref nRecAffected));
 
             connector.Reset(nDBObjID);
@@ -132,6 +134,8 @@ namespace ConnectorTests
             long nDBReturnCode = 0;
             Assert.Equal(Success, connector.Execute(nDBObjID, "INSERT INTO NOTES (ID, NAME) SELECT ID + 20, 'exec' FROM ITEMS", false, ref nRecAffected));
             Assert.Equal(2, nRecAffected);
+            Assert.Equal(Success, connector.Execute(nDBObjID, "UPDATE NOTES SET NAME = 'exec' WHERE ID = 22", false, ref nRecAffected));
+            Assert.Equal(1, nRecAffected);
 
             connector.Reset(nDBObjID);
             connector.AddParameter(nDBObjID, "23");
@@ -159,6 +163,8 @@ namespace ConnectorTests
             Assert.Equal(0, Count("NAME = 'tran'"));
             Assert.Equal(Success, connector.EndTransaction(nDBObjID));
             Assert.Equal(2, Count("NAME = 'tran'"));
+            Assert.Equal(Success, connector.Execute(nDBObjID, "UPDATE NOTES SET NAME = 'tran' WHERE ID = 31", false, ref nRecAffected));
+            Assert.Equal(1, nRecAffected);
             Return(connector, nDBObjID);
 
             // a failing statement takes the whole batch back
