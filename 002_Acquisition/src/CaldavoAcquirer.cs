@@ -107,7 +107,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
 
             }
             return false;
@@ -116,6 +116,7 @@ namespace Acquisition
         public List<DeviceInfo> GetDeviceInformations()
         {
             List<DeviceInfo> devInfoList = new List<DeviceInfo>();
+            int selectedDeviceID = _selectedDeviceID;
             try
             {
                 for (short i = this._objaxGxPictureCtrl.Devices.Count; i > 0; i--)
@@ -127,7 +128,8 @@ namespace Acquisition
                     info.DeviceIDString = _objaxGxPictureCtrl.Devices.get_DeviceID(i).ToString();
                     info.FriendlyName = _objaxGxPictureCtrl.Devices.get_FriendlyName(i);
                     info.Modality = _objaxGxPictureCtrl.Devices.get_Modality(i);
-                    this.SelectDevice((short)_objaxGxPictureCtrl.Devices.get_DeviceID(i));
+                    if (!this.SelectDevice((short)_objaxGxPictureCtrl.Devices.get_DeviceID(i)))
+                        return null;
                     info.IsInstalled = Convert.ToBoolean(_objaxGxPictureCtrl.IsInstalled(info.DeviceName));
                     info.IsAcquire = Convert.ToBoolean(_objaxGxPictureCtrl.IsAcquire(info.DeviceName));
                     info.Memory = _objaxGxPictureCtrl.Memory;
@@ -142,8 +144,14 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
 
+            }
+            finally
+            {
+                // Give the selection back to the device selected before the listing.
+                if (selectedDeviceID != 0)
+                    this.SelectDevice(selectedDeviceID);
             }
 
             return null;
@@ -174,7 +182,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
 
             }
             return null;
@@ -195,7 +203,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
 
             }
             return null;
@@ -215,7 +223,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
 
             }
 
@@ -234,7 +242,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
 
             }
 
@@ -254,7 +262,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
 
             }
             return false;
@@ -271,7 +279,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
             }
 
 
@@ -424,7 +432,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
             }
             return false;
         }
@@ -445,7 +453,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
             }
             return false;
         }
@@ -466,7 +474,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
             }
             return false;
         }
@@ -487,7 +495,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
             }
             return false;
         }
@@ -505,7 +513,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
             }
             return false;
         }
@@ -521,7 +529,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
             }
             return 0;
         }
@@ -537,7 +545,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
             }
             return false;
         }
@@ -552,7 +560,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
             }
             return 0;
         }
@@ -568,7 +576,7 @@ namespace Acquisition
             {
                 AcquirerErrorDetectedEvent e = new AcquirerErrorDetectedEvent();
                 e.Error = ex.Message;
-                ErrorDetected(this, e);
+                ErrorDetected?.Invoke(this, e);
             }
             return false;
         }

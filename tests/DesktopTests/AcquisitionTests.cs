@@ -13,7 +13,7 @@ namespace DesktopTests
 {
     public class AcquisitionTests
     {
-        const int Scanner = 1, Bridge = 4, Sensor = 10;
+        const int Scanner = 1, Bridge = 4, Sensor = 10, Camera = 11;
         readonly List<string> images = new List<string>(), errors = new List<string>(), states = new List<string>(), carousels = new List<string>();
 
         IAcquirer Create()
@@ -63,6 +63,12 @@ namespace DesktopTests
             Assert.True(a.SelectDevice(Sensor));
             Assert.Equal("STATE_ACQ_CLOSED", a.GetStateString());
             Assert.Empty(errors);
+
+            // listing leaves the selected device selected
+            Assert.True(a.SelectDevice(Camera));
+            Assert.NotNull(a.GetDeviceInformations());
+            Assert.True(a.SetReady());
+            Assert.True(Pump(() => a.GetStateString() == "STATE_CAMERA_ON"));
             a.Close();
         }
 
@@ -165,6 +171,11 @@ namespace DesktopTests
             Assert.True(a.Initialize());
             Assert.False(a.Initialize());
             a.Close();
+
+            // with no error handler a failing call still answers false
+            IAcquirer quiet = new AcquirerFactory().CreateAcquirer();
+            Assert.False(quiet.Close());
+            Assert.False(quiet.SelectDevice(Sensor));
         }
 
         [Fact]
