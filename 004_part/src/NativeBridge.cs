@@ -101,14 +101,16 @@ internal partial class NativeBridge  {
 
         internal static unsafe E_DBSCCP_ReturnCode Execute (CDBServiceConnectorCPDerive* self, uint nDBObjID, char* strQuery, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bSP)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).Query(nDBObjID, new string(strQuery), bSP);
+            int nRecAffectedCnt = 0;
+            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).Execute(nDBObjID, new string(strQuery), bSP, ref nRecAffectedCnt);
             return code;
         }
 
 
         internal static unsafe E_DBSCCP_ReturnCode Execute (CDBServiceConnectorCPDerive* self, uint nDBObjID, char* strQuery, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bSP, uint nCallbackID)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).Query(nDBObjID, new string(strQuery), bSP, nCallbackID);
+            int nRecAffectedCnt = 0;
+            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).Execute(nDBObjID, new string(strQuery), bSP, ref nRecAffectedCnt);
             return code;
         }
 

@@ -108,6 +108,22 @@ namespace DesktopTests
         }
 
         [Fact]
+        public void ExecuteRunsEachStatementWithItsOwnParameters()
+        {
+            CDBServiceConnectorCPDerive* self = Create();
+            uint nDBObjID = InitAndRent(self);
+            fixed (char* insert = "INSERT INTO NOTES (ID, NAME) VALUES (?, 'executed')", first = "81", second = "82")
+            {
+                NativeBridge.AddParameter(self, nDBObjID, first);
+                Assert.Equal(ConnectorReturnCode.Success, NativeBridge.Execute(self, nDBObjID, insert, false));
+                NativeBridge.AddParameter(self, nDBObjID, second);
+                Assert.Equal(ConnectorReturnCode.Success, NativeBridge.Execute(self, nDBObjID, insert, false, 5));
+            }
+            Assert.Equal(2, Convert.ToInt32(_Db.Scalar("SELECT COUNT(*) FROM NOTES WHERE ID IN (81, 82) AND NAME = 'executed'")));
+            Destroy(self, nDBObjID);
+        }
+
+        [Fact]
         public void AnErrorLeavesTheOutPointerAlone()
         {
             CDBServiceConnectorCPDerive* self = Create();
