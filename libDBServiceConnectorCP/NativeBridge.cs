@@ -28,7 +28,7 @@ internal partial class NativeBridge  {
 
         internal static unsafe E_DBSCCP_ReturnCode Init (CDBServiceConnectorCPDerive* self, E_Connector_Mode Mode, E_Sync_Mode sMode, int nPoolMinSize, int nPoolMaxSize, E_DatabaseType DBType, char* strDBIP, char* strDBName, char* strDBAccount, char* strDBPassword)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).Init(Mode, sMode, nPoolMinSize, nPoolMaxSize, DBType, new string(strDBIP), new string(strDBName), new string(strDBAccount), new string(strDBPassword));
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).Init(Mode, sMode, nPoolMinSize, nPoolMaxSize, DBType, new string(strDBIP), new string(strDBName), new string(strDBAccount), new string(strDBPassword));
             return code;
         }
 
@@ -37,7 +37,7 @@ internal partial class NativeBridge  {
         {
             E_DBSCCP_ReturnCode code;
             uint value = 0;
-            code = GetConnector((n*)((nint)self + 4)).Rent(ref value);
+            code = GetConnector((gcroot*)((nint)self + 4)).Rent(ref value);
             E_DBSCCP_ReturnCode result;
             if (code == 0) {
                 *nDBObjID = value;
@@ -49,21 +49,21 @@ internal partial class NativeBridge  {
 
         internal static unsafe E_DBSCCP_ReturnCode Return (CDBServiceConnectorCPDerive* self, uint nDBObjID)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).Return(nDBObjID);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).Return(nDBObjID);
             return code;
         }
 
 
         internal static unsafe E_DBSCCP_ReturnCode Reset (CDBServiceConnectorCPDerive* self, uint nDBObjID)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).Reset(nDBObjID);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).Reset(nDBObjID);
             return code;
         }
 
 
         internal static unsafe E_DBSCCP_ReturnCode AddParameter (CDBServiceConnectorCPDerive* self, uint nDBObjID, char* strParameter)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).AddParameter(nDBObjID, new string(strParameter));
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).AddParameter(nDBObjID, new string(strParameter));
             return code;
         }
 
@@ -73,28 +73,28 @@ internal partial class NativeBridge  {
             byte[] buffer = null;
             buffer = new byte[nParamSizeBytes];
             System.Runtime.InteropServices.Marshal.Copy((System.IntPtr)(void*)byAParameter, buffer, 0, nParamSizeBytes);
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).AddBinaryParameter(nDBObjID, buffer, nParamSizeBytes);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).AddBinaryParameter(nDBObjID, buffer, nParamSizeBytes);
             return code;
         }
 
 
         internal static unsafe E_DBSCCP_ReturnCode SetCursorType (CDBServiceConnectorCPDerive* self, uint nDBObjID, E_CursorType Type)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).SetCursorType(nDBObjID, Type);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).SetCursorType(nDBObjID, Type);
             return code;
         }
 
 
         internal static unsafe E_DBSCCP_ReturnCode Query (CDBServiceConnectorCPDerive* self, uint nDBObjID, char* strQuery, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bSP)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).Query(nDBObjID, new string(strQuery), bSP);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).Query(nDBObjID, new string(strQuery), bSP);
             return code;
         }
 
 
         internal static unsafe E_DBSCCP_ReturnCode Query (CDBServiceConnectorCPDerive* self, uint nDBObjID, char* strQuery, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bSP, uint nCallbackID)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).Query(nDBObjID, new string(strQuery), bSP, nCallbackID);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).Query(nDBObjID, new string(strQuery), bSP, nCallbackID);
             return code;
         }
 
@@ -102,7 +102,7 @@ internal partial class NativeBridge  {
         internal static unsafe E_DBSCCP_ReturnCode Execute (CDBServiceConnectorCPDerive* self, uint nDBObjID, char* strQuery, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bSP)
         {
             int nRecAffectedCnt = 0;
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).Execute(nDBObjID, new string(strQuery), bSP, ref nRecAffectedCnt);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).Execute(nDBObjID, new string(strQuery), bSP, ref nRecAffectedCnt);
             return code;
         }
 
@@ -110,14 +110,14 @@ internal partial class NativeBridge  {
         internal static unsafe E_DBSCCP_ReturnCode Execute (CDBServiceConnectorCPDerive* self, uint nDBObjID, char* strQuery, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bSP, uint nCallbackID)
         {
             int nRecAffectedCnt = 0;
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).Execute(nDBObjID, new string(strQuery), bSP, ref nRecAffectedCnt);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).Execute(nDBObjID, new string(strQuery), bSP, ref nRecAffectedCnt);
             return code;
         }
 
 
         internal static unsafe E_DBSCCP_ReturnCode GetRecord (CDBServiceConnectorCPDerive* self, uint nDBObjID)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).GetRecord(nDBObjID);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).GetRecord(nDBObjID);
             return code;
         }
 
@@ -127,7 +127,7 @@ internal partial class NativeBridge  {
             E_DBSCCP_ReturnCode code;
             string value = null;
             value = "";
-            code = GetConnector((n*)((nint)self + 4)).GetField(nDBObjID, nIndex, ref value);
+            code = GetConnector((gcroot*)((nint)self + 4)).GetField(nDBObjID, nIndex, ref value);
             E_DBSCCP_ReturnCode result;
             if (code == 0) {
                 System.IntPtr buffer = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(value);
@@ -143,7 +143,7 @@ internal partial class NativeBridge  {
             E_DBSCCP_ReturnCode code;
             string value = null;
             value = "";
-            code = GetConnector((n*)((nint)self + 4)).GetFieldName(nDBObjID, nIndex, ref value);
+            code = GetConnector((gcroot*)((nint)self + 4)).GetFieldName(nDBObjID, nIndex, ref value);
             E_DBSCCP_ReturnCode result;
             if (code == 0) {
                 System.IntPtr buffer = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(value);
@@ -156,21 +156,21 @@ internal partial class NativeBridge  {
 
         internal static unsafe E_DBSCCP_ReturnCode BeginTransaction (CDBServiceConnectorCPDerive* self, uint nDBObjID)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).BeginTransaction(nDBObjID);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).BeginTransaction(nDBObjID);
             return code;
         }
 
 
         internal static unsafe E_DBSCCP_ReturnCode EndTransaction (CDBServiceConnectorCPDerive* self, uint nDBObjID)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).EndTransaction(nDBObjID);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).EndTransaction(nDBObjID);
             return code;
         }
 
 
         internal static unsafe E_DBSCCP_ReturnCode CancelTransaction (CDBServiceConnectorCPDerive* self, uint nDBObjID)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).CancelTransaction(nDBObjID);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).CancelTransaction(nDBObjID);
             return code;
         }
 
@@ -180,7 +180,7 @@ internal partial class NativeBridge  {
             E_DBSCCP_ReturnCode code;
             string value = null;
             value = "";
-            code = GetConnector((n*)((nint)self + 4)).GetVersion(ref value);
+            code = GetConnector((gcroot*)((nint)self + 4)).GetVersion(ref value);
             E_DBSCCP_ReturnCode result;
             if (code == 0) {
                 System.IntPtr buffer = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(value);
@@ -196,7 +196,7 @@ internal partial class NativeBridge  {
             E_DBSCCP_ReturnCode code;
             string value = null;
             value = "";
-            code = GetConnector((n*)((nint)self + 4)).GetServiceVersion(ref value);
+            code = GetConnector((gcroot*)((nint)self + 4)).GetServiceVersion(ref value);
             E_DBSCCP_ReturnCode result;
             if (code == 0) {
                 System.IntPtr buffer = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(value);
@@ -209,20 +209,20 @@ internal partial class NativeBridge  {
 
         internal static unsafe E_DBSCCP_ReturnCode MoveNextExecuteResult (CDBServiceConnectorCPDerive* self, uint nDBObjID)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).MoveNextExecuteResult(nDBObjID);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).MoveNextExecuteResult(nDBObjID);
             return code;
         }
 
 
         internal static unsafe E_DBSCCP_ReturnCode SetPagingSize (CDBServiceConnectorCPDerive* self, int nSize)
         {
-            E_DBSCCP_ReturnCode code = GetConnector((n*)((nint)self + 4)).SetPagingSize(nSize);
+            E_DBSCCP_ReturnCode code = GetConnector((gcroot*)((nint)self + 4)).SetPagingSize(nSize);
             E_DBSCCP_ReturnCode result = code;
             return result;
         }
 
 
-        [System.Security.SecuritySafeCritical] [System.Diagnostics.DebuggerStepThrough] internal static unsafe n* CreateConnectorRoot (n* root)
+        [System.Security.SecuritySafeCritical] [System.Diagnostics.DebuggerStepThrough] internal static unsafe gcroot* CreateConnectorRoot (gcroot* root)
         {
             System.IntPtr handle = (System.IntPtr)System.Runtime.InteropServices.GCHandle.Alloc((object)null);
             *(void**)root = handle.ToPointer();
@@ -230,7 +230,7 @@ internal partial class NativeBridge  {
         }
 
 
-        [System.Diagnostics.DebuggerStepThrough] [System.Security.SecurityCritical] internal static unsafe void FreeConnectorRoot (n* root)
+        [System.Diagnostics.DebuggerStepThrough] [System.Security.SecurityCritical] internal static unsafe void FreeConnectorRoot (gcroot* root)
         {
             nint pointer = new System.IntPtr(*(int*)root);
             System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
@@ -239,9 +239,9 @@ internal partial class NativeBridge  {
         }
 
 
-        [System.Diagnostics.DebuggerStepThrough] [System.Security.SecurityCritical] internal static unsafe n* SetConnectorRoot (n* root, Lib.DBServiceConnector.Connector connector)
+        [System.Diagnostics.DebuggerStepThrough] [System.Security.SecurityCritical] internal static unsafe gcroot* SetConnectorRoot (gcroot* root, Lib.DBServiceConnector.Connector connector)
         {
-            n* result;
+            gcroot* result;
             nint pointer = new System.IntPtr(*(int*)root);
             System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
             handle.Target = (object)connector;
@@ -250,7 +250,7 @@ internal partial class NativeBridge  {
         }
 
 
-        [System.Security.SecuritySafeCritical] internal static unsafe Lib.DBServiceConnector.Connector GetConnector (n* root)
+        [System.Security.SecuritySafeCritical] internal static unsafe Lib.DBServiceConnector.Connector GetConnector (gcroot* root)
         {
             Lib.DBServiceConnector.Connector connector;
             nint pointer = new System.IntPtr(*(int*)root);
@@ -263,7 +263,7 @@ internal partial class NativeBridge  {
         internal static unsafe int GetRecordFieldCount (CRecordSet* recordSet)
         {
             int count;
-            std.aa* fields = *(std.aa**)((nint)recordSet + 4);
+            std.StringVector* fields = *(std.StringVector**)((nint)recordSet + 4);
             count = (int)FieldVectorSize(fields);
             return count;
         }
@@ -272,7 +272,7 @@ internal partial class NativeBridge  {
         internal static unsafe int GetRecordSetCount (CRecordSets* recordSets)
         {
             int count;
-            std.ab* sets = *(std.ab**)((nint)recordSets + 4);
+            std.RecordSetVector* sets = *(std.RecordSetVector**)((nint)recordSets + 4);
             count = (int)RecordSetVectorSize(sets);
             return count;
         }
@@ -288,7 +288,7 @@ internal partial class NativeBridge  {
         {
             CRecordSet* next;
             int index;
-            std.ab* sets = *(std.ab**)((nint)recordSets + 4);
+            std.RecordSetVector* sets = *(std.RecordSetVector**)((nint)recordSets + 4);
             if ((int)RecordSetVectorSize(sets) > *(int*)((nint)recordSets + 16) + 1) {
                 index = *(int*)((nint)recordSets + 16) + 1;
                 *(int*)((nint)recordSets + 16) = index;
@@ -304,7 +304,7 @@ internal partial class NativeBridge  {
         internal static unsafe int GetFieldNameCount (CRecordSets* recordSets)
         {
             int count;
-            std.aa* names = *(std.aa**)((nint)recordSets + 8);
+            std.StringVector* names = *(std.StringVector**)((nint)recordSets + 8);
             count = (int)FieldVectorSize(names);
             return count;
         }
@@ -317,24 +317,24 @@ internal partial class NativeBridge  {
         }
 
 
-        internal static unsafe uint FieldVectorSize (std.aa* vector)
+        internal static unsafe uint FieldVectorSize (std.StringVector* vector)
         {
             uint size = (uint)(*(int*)((nint)vector + 4) - *(int*)vector >> 2);
             return size;
         }
 
 
-        internal static unsafe uint RecordSetVectorSize (std.ab* vector)
+        internal static unsafe uint RecordSetVectorSize (std.RecordSetVector* vector)
         {
             uint size = (uint)(*(int*)((nint)vector + 4) - *(int*)vector >> 2);
             return size;
         }
 
 
-        internal static unsafe CRecordSet** RecordSetVectorAt (std.ab* vector, uint _Pos)
+        internal static unsafe CRecordSet** RecordSetVectorAt (std.RecordSetVector* vector, uint _Pos)
         {
             if (RecordSetVectorSize(vector) <= _Pos) {
-                kp(vector);
+                _Xran(vector);
             }
             CRecordSet** item = *(CRecordSet***)vector + _Pos;
             return item;

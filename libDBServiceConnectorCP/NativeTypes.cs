@@ -12,10 +12,10 @@ global using E_CursorType = Lib.DBServiceConnector.Connector.CursorType;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// The handle root: one pointer-sized slot holding the GCHandle of the Connector.
+/// The handle root, the native side's gcroot<Connector^>: one pointer-sized slot holding the GCHandle of the Connector.
 /// </summary>
 [StructLayout(LayoutKind.Sequential)]
-internal unsafe struct n
+internal unsafe struct gcroot
 {
     internal void* handle;
 }
@@ -36,7 +36,7 @@ internal struct ClibDBServiceConnectorCP
 internal struct CDBServiceConnectorCPDerive
 {
     [FieldOffset(0)] internal ClibDBServiceConnectorCP @base;
-    [FieldOffset(4)] internal n root;
+    [FieldOffset(4)] internal gcroot root;
 }
 
 /// <summary>
@@ -45,7 +45,7 @@ internal struct CDBServiceConnectorCPDerive
 [StructLayout(LayoutKind.Explicit, Size = 8)]
 internal unsafe struct CRecordSet
 {
-    [FieldOffset(4)] internal std.aa* fields;
+    [FieldOffset(4)] internal std.StringVector* fields;
 }
 
 /// <summary>
@@ -55,8 +55,8 @@ internal unsafe struct CRecordSet
 [StructLayout(LayoutKind.Explicit, Size = 20)]
 internal unsafe struct CRecordSets
 {
-    [FieldOffset(4)] internal std.ab* sets;
-    [FieldOffset(8)] internal std.aa* names;
+    [FieldOffset(4)] internal std.RecordSetVector* sets;
+    [FieldOffset(8)] internal std.StringVector* names;
     [FieldOffset(12)] internal int code;
     [FieldOffset(16)] internal int position;
 }
@@ -64,18 +64,18 @@ internal unsafe struct CRecordSets
 internal static class std
 {
     /// <summary>
-    /// A vector of field strings: first, last and end-of-storage pointers.
+    /// A vector of strings (a record's fields, or the field names): first, last and end-of-storage pointers.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 12)]
-    internal struct aa
+    internal struct StringVector
     {
     }
 
     /// <summary>
-    /// A vector of CRecordSet pointers, laid out as aa.
+    /// A vector of CRecordSet pointers, laid out as StringVector.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 12)]
-    internal struct ab
+    internal struct RecordSetVector
     {
     }
 }
@@ -83,9 +83,9 @@ internal static class std
 internal partial class NativeBridge
 {
     /// <summary>
-    /// Reports a vector index out of range, as the native vector's at() does.
+    /// The native vector's _Xran: reports an index out of range, as its at() does.
     /// </summary>
-    internal static unsafe void kp(std.ab* vector)
+    internal static unsafe void _Xran(std.RecordSetVector* vector)
     {
         throw new System.ArgumentOutOfRangeException("_Pos", "invalid vector<T> subscript");
     }

@@ -54,7 +54,7 @@ namespace DesktopTests
         [Fact]
         public void RootHoldsTheConnectorUntilFreed()
         {
-            n root;
+            gcroot root;
             NativeBridge.CreateConnectorRoot(&root);
             Assert.Null(NativeBridge.GetConnector(&root));
             Connector connector = new Connector();
