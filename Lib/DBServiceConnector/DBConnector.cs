@@ -78,7 +78,7 @@ namespace Lib.DBServiceConnector
             return ConnectorReturnCode.InvalidFunctionCall;
         }
 
-        public virtual ConnectorReturnCode GetExecuteResult(uint nDBObjID, ref int strRecAffected, ref long strDBReturnCode)
+        public virtual ConnectorReturnCode GetExecuteResult(uint nDBObjID, ref int nRecAffected, ref long nDBReturnCode)
         {
             return ConnectorReturnCode.InvalidFunctionCall;
         }

@@ -22,7 +22,7 @@ namespace Lib.DBServiceConnector
                 case Lib.DBMediator.E_ReturnCode.QueryTimeException:
                 case Lib.DBMediator.E_ReturnCode.NotReturnedErrorCodeAtSP:
                 case Lib.DBMediator.E_ReturnCode.LoggerDllNotFound:
-                    return (ConnectorReturnCode)((int)MediatorRC);
+                    return (ConnectorReturnCode)MediatorRC;
                 case Lib.DBMediator.E_ReturnCode.InvalidArgument:
                     return ConnectorReturnCode.InvalidArgument;
                 case Lib.DBMediator.E_ReturnCode.RecordSetNotExist:
@@ -39,7 +39,7 @@ namespace Lib.DBServiceConnector
 
         public override ConnectorReturnCode Init(Connector.Sync_Mode sMode, int nPoolMinSize, int nPoolMaxSize, Connector.DatabaseType DBType, string strDBIP, string strDBName, string strDBAccount, string strDBPassword)
         {
-            Lib.DBMediator.E_ReturnCode ret = this._DBCtrl.Init((int)nPoolMinSize, (int)nPoolMaxSize, (Lib.DBMediator.DatabaseType)DBType, strDBIP, strDBName, strDBAccount, strDBPassword);
+            Lib.DBMediator.E_ReturnCode ret = this._DBCtrl.Init(nPoolMinSize, nPoolMaxSize, (Lib.DBMediator.DatabaseType)DBType, strDBIP, strDBName, strDBAccount, strDBPassword);
             return MediatorConnector.CastToConnectorReturnCode(ret);
         }
 

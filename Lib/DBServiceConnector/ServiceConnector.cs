@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Json;
 using System.ServiceModel;
-using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 
 using Lib.LoggerCS;
@@ -60,7 +59,7 @@ namespace Lib.DBServiceConnector
         }
 
         /////////////////////////////////////////////////////////////////
-        private ConnectorReturnCode DBServiceProcess(ref uint nDBObjID, DBService.DBServiceHandleCode eDBSHandele)
+        private ConnectorReturnCode DBServiceProcess(ref uint nDBObjID, DBService.DBServiceHandleCode eDBSHandle)
         {
             if (_proxy == null)
             {
@@ -70,7 +69,7 @@ namespace Lib.DBServiceConnector
             DBService.HandleDataInfo DBSHandle = new DBService.HandleDataInfo
             {
                 nDBObjID = nDBObjID,
-                MethodCode = eDBSHandele
+                MethodCode = eDBSHandle
             };
 
             try
@@ -118,31 +117,30 @@ namespace Lib.DBServiceConnector
             _TransactionState = Connector.TransactionState.NONE;
             this.DataInitialization();
 
-            Uri _serverAddr = new Uri(_strServerAddr);
+            Uri serverAddr = new Uri(_strServerAddr);
 
             NetTcpBinding binding = new NetTcpBinding
             {
                 MaxBufferSize = int.MaxValue,
-                MaxReceivedMessageSize = 2147483647,
+                MaxReceivedMessageSize = int.MaxValue,
                 SendTimeout = new TimeSpan(0, 5, 0),
             };
             binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
             binding.Security.Mode = SecurityMode.None;
             binding.ReliableSession.Enabled = true;
             binding.ReliableSession.InactivityTimeout = new TimeSpan(0, 20, 0);
-            Binding _serverConfig = binding;
             try
             {
                 if (_SyncMode == Connector.Sync_Mode.SYNC)
                 {
                     // Create SyncProxy
-                    _proxy = new ChannelFactory<DBService.IDBService>(new ServiceEndpoint(ContractDescription.GetContract(typeof(DBService.IDBService)), _serverConfig, new EndpointAddress(_serverAddr))).CreateChannel();
+                    _proxy = new ChannelFactory<DBService.IDBService>(new ServiceEndpoint(ContractDescription.GetContract(typeof(DBService.IDBService)), binding, new EndpointAddress(serverAddr))).CreateChannel();
                 }
                 else
                 {
                     // Create AsyncProxy
                     var callback = new InstanceContext(new CallbackHandler(this));
-                    _AsyncProxy = new DuplexChannelFactory<DBAsyncService.IDBAsyncService>(callback, _serverConfig, new EndpointAddress(_serverAddr)).CreateChannel();
+                    _AsyncProxy = new DuplexChannelFactory<DBAsyncService.IDBAsyncService>(callback, binding, new EndpointAddress(serverAddr)).CreateChannel();
 
                 }
 
@@ -187,14 +185,14 @@ namespace Lib.DBServiceConnector
                     return ConnectorReturnCode.ConnectorNotInitialized;
                 }
 
-                var _clientChannel = (ICommunicationObject)_proxy;
+                var clientChannel = (ICommunicationObject)_proxy;
                 try
                 {
-                    _clientChannel.Close();
+                    clientChannel.Close();
                 }
                 catch
                 {
-                    _clientChannel.Abort();
+                    clientChannel.Abort();
                 }
 
                 this.DataInitialization();
@@ -208,14 +206,14 @@ namespace Lib.DBServiceConnector
                     return ConnectorReturnCode.ConnectorNotInitialized;
                 }
 
-                var _clientChannel = (ICommunicationObject)_AsyncProxy;
+                var clientChannel = (ICommunicationObject)_AsyncProxy;
                 try
                 {
-                    _clientChannel.Close();
+                    clientChannel.Close();
                 }
                 catch
                 {
-                    _clientChannel.Abort();
+                    clientChannel.Abort();
                 }
                 _AsyncProxy = null;
             }
@@ -320,9 +318,7 @@ namespace Lib.DBServiceConnector
             _QueryDataInfo.nCallbackID = nCallbackID;
             _QueryDataInfo.strSPName = strQuery;
 
-            ConnectorReturnCode retCode = this.Query(_QueryDataInfo, ref _RecordSets);
-
-            return retCode;
+            return this.Query(_QueryDataInfo, ref _RecordSets);
         }
 
         public override ConnectorReturnCode QueryBinary(uint nDBObjID, string strQuery, bool bSP)
@@ -548,7 +544,7 @@ namespace Lib.DBServiceConnector
         {
             if (_RecordSets != null)
             {
-                nDBReturnCode = (long)_RecordSets.nDBReturnCode;
+                nDBReturnCode = _RecordSets.nDBReturnCode;
             }
             else if (_ExecuteResults != null && _ExecuteResults.listExecuteResult != null && _ExecuteResults.listExecuteResult.Count > 0)
             {
@@ -638,14 +634,14 @@ namespace Lib.DBServiceConnector
         }
 
 
-        public override ConnectorReturnCode GetExecuteResult(uint nDBObjID, ref int strRecAffected, ref long strDBReturnCode)
+        public override ConnectorReturnCode GetExecuteResult(uint nDBObjID, ref int nRecAffected, ref long nDBReturnCode)
         {
             if (_ExecuteResults == null || _ExecuteResults.listExecuteResult == null || _nCurrExResultIndex == -1)
             {
                 return ConnectorReturnCode.InvalidFunctionCall;
             }
-            strRecAffected = _ExecuteResults.listExecuteResult[_nCurrExResultIndex].nRecAffected;
-            strDBReturnCode = _ExecuteResults.listExecuteResult[_nCurrExResultIndex].nDBReturnCode;
+            nRecAffected = _ExecuteResults.listExecuteResult[_nCurrExResultIndex].nRecAffected;
+            nDBReturnCode = _ExecuteResults.listExecuteResult[_nCurrExResultIndex].nDBReturnCode;
             return ConnectorReturnCode.Success;
         }
 
@@ -749,10 +745,10 @@ namespace Lib.DBServiceConnector
             string strJSON = "";
 
             DataContractJsonSerializer serializer = new DataContractJsonSerializer(type);
-            MemoryStream stream1 = new MemoryStream();
-            serializer.WriteObject(stream1, obj);
-            strJSON = Encoding.UTF8.GetString(stream1.ToArray());
-            stream1.Close();
+            MemoryStream memoryStream = new MemoryStream();
+            serializer.WriteObject(memoryStream, obj);
+            strJSON = Encoding.UTF8.GetString(memoryStream.ToArray());
+            memoryStream.Close();
 
             return strJSON;
         }
