@@ -191,12 +191,12 @@ namespace GxPictureLib
             // Interface ID handed to FindConnectionPoint; it must name the same event interface
             // the sinks implement, since Advise passes each sink to the connection point found
             // here.
-            System.Guid iidInterface = new System.Guid(new byte[] { 0xb2, 0x7c, 0x4e, 0xce, 0xd7, 0x88, 0x88, 0x45, 0xad, 0x60, 0xd8, 0xea, 130, 0x7e, 0x99, 0xe4 });
+            System.Guid iidInterface = typeof(_IGxPictureEvents).GUID;
             // The ComTypes declaration returns void, so a failing HRESULT is thrown as an
             // exception; the assignment below is then skipped, m_ConnectionPoint stays null, and
             // the next add calls Init again.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref iidInterface, out pPoint);
-            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint) pPoint;
+            this.m_ConnectionPoint = pPoint;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
