@@ -123,7 +123,7 @@ namespace Acquisition
                 {
                     DeviceInfo info = new DeviceInfo();
                     info.Index = i;
-                    info.DeviceID = (int)this._objaxGxPictureCtrl.Devices.get_DeviceID(i);
+                    info.DeviceID = this._objaxGxPictureCtrl.Devices.get_DeviceID(i);
                     info.DeviceName = _objaxGxPictureCtrl.Devices.get_DeviceName(i);
                     info.DeviceIDString = _objaxGxPictureCtrl.Devices.get_DeviceID(i).ToString();
                     info.FriendlyName = _objaxGxPictureCtrl.Devices.get_FriendlyName(i);
