@@ -33,7 +33,7 @@ internal partial class NativeBridge  {
         {
             uint value = 0;
             E_DBSCCP_ReturnCode code = GetConnector(&self->root).Rent(ref value);
-            if (code == 0) {
+            if (code == E_DBSCCP_ReturnCode.Success) {
                 *nDBObjID = value;
             }
             return code;
@@ -108,7 +108,7 @@ internal partial class NativeBridge  {
         {
             string value = "";
             E_DBSCCP_ReturnCode code = GetConnector(&self->root).GetField(nDBObjID, nIndex, ref value);
-            if (code == 0) {
+            if (code == E_DBSCCP_ReturnCode.Success) {
                 *strFieldData = (char*)System.Runtime.InteropServices.Marshal.StringToHGlobalUni(value).ToPointer();
             }
             return code;
@@ -119,7 +119,7 @@ internal partial class NativeBridge  {
         {
             string value = "";
             E_DBSCCP_ReturnCode code = GetConnector(&self->root).GetFieldName(nDBObjID, nIndex, ref value);
-            if (code == 0) {
+            if (code == E_DBSCCP_ReturnCode.Success) {
                 *strFieldName = (char*)System.Runtime.InteropServices.Marshal.StringToHGlobalUni(value).ToPointer();
             }
             return code;
@@ -148,7 +148,7 @@ internal partial class NativeBridge  {
         {
             string value = "";
             E_DBSCCP_ReturnCode code = GetConnector(&self->root).GetVersion(ref value);
-            if (code == 0) {
+            if (code == E_DBSCCP_ReturnCode.Success) {
                 *strVersion = (char*)System.Runtime.InteropServices.Marshal.StringToHGlobalUni(value).ToPointer();
             }
             return code;
@@ -159,7 +159,7 @@ internal partial class NativeBridge  {
         {
             string value = "";
             E_DBSCCP_ReturnCode code = GetConnector(&self->root).GetServiceVersion(ref value);
-            if (code == 0) {
+            if (code == E_DBSCCP_ReturnCode.Success) {
                 *strServiceVersion = (char*)System.Runtime.InteropServices.Marshal.StringToHGlobalUni(value).ToPointer();
             }
             return code;
