@@ -91,7 +91,7 @@ namespace AxGxPictureLib
         };
         Device _sel;
         int _scanArea = 1, _shots;
-        short _scanArea2, _scanRes = 300;
+        short _scanAreaHigh, _scanRes = 300;
         Form _props;
 
         public AxGxDeviceList Devices { get { return new AxGxDeviceList { Items = _devices }; } }
@@ -170,7 +170,7 @@ namespace AxGxPictureLib
             for (short slot = 1; slot <= 48; slot++)
             {
                 short pos = slot;
-                bool scan = d.Carousel != 0 ? (slot <= 32 ? (_scanArea >> (slot - 1) & 1) : (_scanArea2 >> (slot - 33) & 1)) != 0 : slot == 1;
+                bool scan = d.Carousel != 0 ? (slot <= 32 ? (_scanArea >> (slot - 1) & 1) : (_scanAreaHigh >> (slot - 33) & 1)) != 0 : slot == 1;
                 if (scan)
                     After(d, delay += 300, () => Acquired(d, pos));
             }
@@ -217,7 +217,7 @@ namespace AxGxPictureLib
             if (nBitField == 0 && nHighBitField == 0)
                 throw Fail(E_INVALIDARG, "Empty scan area");
             _scanArea = nBitField;
-            _scanArea2 = nHighBitField;
+            _scanAreaHigh = nHighBitField;
         }
 
         public void Commit()
@@ -238,7 +238,7 @@ namespace AxGxPictureLib
             list.Items.Clear();
             foreach (Device d in _devices)
                 list.Items.Add((d == _sel ? "* " : "  ") + d.ID + " " + d.Name + " " + d.Serial + " state " + d.State + (d.Installed ? "" : " (not installed)"));
-            list.Items.Add("Scan resolution " + _scanRes + " dpi, scan area " + _scanArea + "/" + _scanArea2 + ", auto start " + DenOptixAutoStart);
+            list.Items.Add("Scan resolution " + _scanRes + " dpi, scan area " + _scanArea + "/" + _scanAreaHigh + ", auto start " + DenOptixAutoStart);
             _props.Show();
         }
 
